@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using Kies.Interface;
+using Kies.Interface.MainUI;
+using Res = Kies.Locale.Resources.Res;
+using System.Windows.Threading;
+using System.Diagnostics;
+using Kies.Interface.Framework;
+using Kies.Theme;
+using Kies.Common.Util;
+using Kies.Common.DeviceServiceLib.Interface.DeviceManagement;
+using Kies.Common.DeviceServiceLib.FirmwareUpdate.Common;
+using Kies.Common.DeviceServiceLib.FirmwareUpdate;
+using System.Windows.Controls.Primitives;
+using Kies.Common.MainUI;
+using Kies.Common.DBManager;
+using Kies.UI.Util;
+using Kies.UI.Controls;
+
+namespace Kies.MainFrame
+{
+    /// <summary>
+    /// MainWindow.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class MainWindow : Window, IPopupFrameCount, IPopupFramePluginHost
+    {
+        private TreeViewItem mouseDownItem = null;
+        public MainWindow()
+        {
+            if (((Kies.App)App.Current).IsShutDown)
+                return;
+
+            if (((Kies.App)App.Current).IsStartUpExecute)
+            {
+                ShowInTaskbar = false;
+            }
+
+            this.Initialized += new EventHandler(MainWindow_Initialized);
+            InitializeComponent();
+            this.Closing += new System.ComponentModel.CancelEventHandler(MainWindow_Closing);
+            if (ui_pluginTreeView != null)
+            {
+                ui_pluginTreeView.Loaded += new RoutedEventHandler(ui_pluginTreeView_Loaded);
+            }
+        }
+
+        void MainWindow_Initialized(object sender, EventArgs e)
+        {
+            MainWindowVM mainVM = this.DataContext as MainWindowVM;
+            if (mainVM != null)
+            {
+                mainVM.InitWindowSizeSetting();
+            }
+        }
+
+        void ui_pluginTreeView_Loaded(object sender, RoutedEventArgs e)
+        {
+            ui_pluginTreeView.Focus();
+        }
+
+        void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (((Kies.App)App.Current).IsStartUpExecute)
+                return;
+
+            if (!Kies.Properties.Settings.Default.IsMaximaized)
+            {
+                Kies.Properties.Settings.Default.MainWidth = this.ActualWidth;
+                Kies.Properties.Settings.Default.MainHeight = this.ActualHeight;
+                Kies.Properties.Settings.Default.MainLeft = this.Left;
+                Kies.Properties.Settings.Default.MainTop = this.Top;
+            }
+
+            try
+            {
+                Kies.Properties.Settings.Default.Save();
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message + ex.StackTrace);
+            }
+
+        }
+
+        private void ui_EditableTextBlockDeivceName_EditableTextChanged(object sender, Kies.UI.Controls.EditableTextChangedEventArgs e)
+        {
+            var textBlock = sender as EditableTextBlock;
+            if (textBlock != null)
+            {
+                var deviceHostVM = textBlock.DataContext as DeviceHostVM;
+                if (deviceHostVM != null)
+                {
+                    deviceHostVM.MakeDeviceToolTip();
+                }
+            }
+        }
+
+        #region event handler
+        private void OnSidebarMenuPluginMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            var treeviewItem = Kies.UI.Util.VisualTreeSearch.FindParentControlOfType(sender, typeof(TreeViewItem)) as TreeViewItem;
+
+            if (treeviewItem != null && this.mouseDownItem == treeviewItem)
+            {
+                if (!treeviewItem.IsSelected)
+                {
+                    treeviewItem.IsSelected = true;
+                }
+
+                this.mouseDownItem = null;
+            }
+        }
+
+        private void OnPluginVmPreviewMouseButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (sender != null)
+            {
+                var treeviewItem = Kies.UI.Util.VisualTreeSearch.FindParentControlOfType(sender, typeof(TreeViewItem)) as TreeViewItem;
+
+                if (treeviewItem != null)
+                {
+                    this.mouseDownItem = treeviewItem;
+
+                    if (!treeviewItem.IsFocused)
+                    {
+                        treeviewItem.Focus();
+                    }
+                }
+            }
+        }
+
+        private void TreeView_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Multiply)
+            {
+                e.Handled = true;
+                LenTextBox textBox = e.OriginalSource as LenTextBox;
+                if (textBox == null)
+                {
+                    return;
+                }
+
+                try
+                {
+                    string text = textBox.Text;
+                    int currentCursorLocation = textBox.SelectionStart;
+
+                    text = text.Remove(textBox.SelectionStart, textBox.SelectionLength);
+                    text = text.Insert(textBox.SelectionStart, "*");
+                    textBox.Text = text;
+
+                    textBox.SelectionStart = currentCursorLocation + 1;
+                }
+                catch
+                {
+                    e.Handled = true;
+                }
+            }
+        }
+        #endregion
+
+        #region Interface
+        public int GetPopupFrameCount
+        {
+            get
+            {
+                return Kies.UI.Dialogs.KiesPopupFrame.KiesPopupFrameCount;
+            }
+        }
+
+        public IPluginHost GetPluginHost
+        {
+            get
+            {
+                MainWindowVM mainVM = this.DataContext as MainWindowVM;
+                if (mainVM != null)
+                {
+                    return mainVM.PluginHost;
+                }
+
+                return null;
+            }
+        }
+        #endregion
+    }
+}
