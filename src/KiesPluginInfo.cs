@@ -8,7 +8,7 @@ using Kies.Interface.Framework;
 /// Plain data record describing one plugin library; Clone is a shallow copy, so a clone shares the
 /// cached assembly, type and Plugin instance.
 /// </summary>
-public class KiesPluginInfo : ICloneable
+public class KiesPluginInfo : ICloneable, IPluginInfo
 {
 	public string DllName
 	{
@@ -35,6 +35,12 @@ public class KiesPluginInfo : ICloneable
 	}
 
 	public int OrderInCategory
+	{
+		get;
+		set;
+	}
+
+	public string SDKVersion
 	{
 		get;
 		set;

@@ -10,7 +10,6 @@ using Kies.Common.DBManager;
 using Kies.Common.DeviceService;
 using Kies.Common.DeviceService.Popup;
 using Kies.Common.DeviceService.ViewModel;
-using Kies.Common.DeviceServiceLib.FileService;
 using Kies.Common.DeviceServiceLib.FirmwareUpdate.Common;
 using Kies.Common.DeviceServiceLib.FirmwareUpdate.Downloader;
 using Kies.Common.DeviceServiceLib.FirmwareUpdate.FirmwareUpdateAgentHelper;

@@ -2,12 +2,9 @@ namespace Kies.MainFrame
 {
     using GongSolutions.Wpf.DragDrop;
     using Kies.Common;
-    using Kies.Common.CrashReport;
-    using Kies.Common.DeviceService.Message;
     using Kies.Common.MainUI.View;
     using Kies.Common.MainUI.ViewModel;
     using Kies.Common.MediaDB;
-    using Kies.Common.Multimedia.DragDrop;
     using Kies.Common.StoreManager;
     using Kies.Common.Util;
     using Kies.Framework;
@@ -831,6 +828,60 @@ namespace Kies.MainFrame
 
                 return _LoadedCommand;
             }
+        }
+
+        /// <summary>
+        /// LoadedCommand_Execute: the start sequence, run once.
+        /// </summary>
+        public void LoadedCommand_Execute()
+        {
+            if (_isLoadedCommandCalled)
+            {
+                return;
+            }
+
+            _isLoadedCommandCalled = true;
+
+            Thread splashThread = new Thread(new ThreadStart(SplashWindowPopupThread));
+            splashThread.SetApartmentState(ApartmentState.STA);
+            splashThread.IsBackground = true;
+            splashThread.Start();
+
+            InitMenu();
+
+            PluginHost.LoadPluginConfiguration();
+            PluginHost.PluginTree.PropertyChanged += new PropertyChangedEventHandler(PluginTree_PropertyChanged);
+
+            Thread deviceDetectThread = new Thread(new ThreadStart(DeviceDetectTimeThread));
+            deviceDetectThread.IsBackground = true;
+            deviceDetectThread.Start();
+
+            InstallerCRMOperator.Do(PluginHost.CRMManager);
+
+            // The splash window lives on its own dispatcher thread, so it is closed there.
+            SpinWait.SpinUntil(() => _splashWindow != null, 5000);
+            if (_splashWindow != null)
+            {
+                _splashWindow.Dispatcher.Invoke(new Action(CloseSplashWindow));
+            }
+            PluginHost.SplashWindowClosed();
+
+            _checkEmergency = new DispatcherTimer();
+            _checkEmergency.Interval = TimeSpan.FromSeconds(1);
+            _checkEmergency.Tick += new EventHandler(CheckEmergencyRecovery);
+            _checkEmergency.Start();
+
+            BackgroundWorker fusThread = new BackgroundWorker();
+            fusThread.DoWork += new DoWorkEventHandler(fusThread_DoWork);
+            fusThread.RunWorkerAsync();
+
+            if (!_isAlreadyExecuteLiveUpdate)
+            {
+                _isAlreadyExecuteLiveUpdate = true;
+                PluginHost.LiveUpdater.StartLiveUpdateService_CheckNewPluginHost();
+            }
+
+            PluginHost.PluginHostLiveUpdateFinishEvent.Set();
         }
 
         /// <summary>
@@ -3117,6 +3168,14 @@ namespace Kies.MainFrame
 
                 return _SerialSearchCommand;
             }
+        }
+
+        /// <summary>
+        /// SerialSearchCommand_Execute: lists the machine's serial ports.
+        /// </summary>
+        public void SerialSearchCommand_Execute()
+        {
+            KiesMessageBox.Show(string.Join("\r\n", System.IO.Ports.SerialPort.GetPortNames()), "시리얼포트검색");
         }
 
         /// <summary>

@@ -10,9 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Kies.Interface.Util;
 using Kies.Interface.Device;
-using Kies.MainFrame.FileTransfer;
 using Kies.Common.Util;
-using Kies.Common.MediaDB.Table;
 
 namespace Kies.MainFrame
 {

@@ -16,15 +16,11 @@ using Kies.Interface.MainUI;
 using Kies.UI.Dialogs;
 using Kies.Common.Util;
 using Kies.Common.DeviceServiceLib.DeviceDataService;
-using KiesUtil = Kies.Common.DeviceService.Util;
-using KiesPlugIn = Kies.Common.DeviceService.PlugIn;
 using KiesMD = Kies.Common.MediaDB;
 using RegistryManager = Kies.Common.Util.RegistryManager;
 using System.Reflection;
 using System.ComponentModel;
 using Kies.Common.DeviceServiceLib.Interface.DeviceManagement;
-using Kies.Interface.KeyService;
-using Microsoft.WindowsAPICodePack.Shell;
 using Kies.Common.MainUI;
 using System.Windows.Controls.Primitives;
 

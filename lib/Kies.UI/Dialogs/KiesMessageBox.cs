@@ -1,0 +1,50 @@
+using System.Windows;
+
+namespace Kies.UI.Dialogs
+{
+    /// <summary>
+    /// Kies' message box: the system message box, titled "Kies" unless a caption is given and
+    /// owned by the given window when there is one.
+    /// </summary>
+    public static class KiesMessageBox
+    {
+        public static MessageBoxResult Show(string message)
+        {
+            return Show(null, message, "Kies", MessageBoxButton.OK, MessageBoxImage.None);
+        }
+
+        public static MessageBoxResult Show(string message, string caption)
+        {
+            return Show(null, message, caption, MessageBoxButton.OK, MessageBoxImage.None);
+        }
+
+        public static MessageBoxResult Show(string message, string caption, MessageBoxButton button)
+        {
+            return Show(null, message, caption, button, MessageBoxImage.None);
+        }
+
+        public static MessageBoxResult Show(string message, string caption, MessageBoxButton button, MessageBoxImage image)
+        {
+            return Show(null, message, caption, button, image);
+        }
+
+        public static MessageBoxResult Show(Window owner, string message)
+        {
+            return Show(owner, message, "Kies", MessageBoxButton.OK, MessageBoxImage.None);
+        }
+
+        public static MessageBoxResult Show(Window owner, string message, string caption)
+        {
+            return Show(owner, message, caption, MessageBoxButton.OK, MessageBoxImage.None);
+        }
+
+        public static MessageBoxResult Show(Window owner, string message, string caption, MessageBoxButton button, MessageBoxImage image)
+        {
+            if (owner == null)
+            {
+                return MessageBox.Show(message, caption, button, image);
+            }
+            return MessageBox.Show(owner, message, caption, button, image);
+        }
+    }
+}

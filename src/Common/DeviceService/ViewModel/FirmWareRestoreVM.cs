@@ -1,0 +1,8 @@
+using Kies.MVVM;
+
+namespace Kies.Common.DeviceService.ViewModel
+{
+    public class FirmWareRestoreVM : ViewModelBase
+    {
+    }
+}

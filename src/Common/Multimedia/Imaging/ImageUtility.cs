@@ -1,0 +1,8 @@
+using Kies.Interface.Multimedia.Imaging;
+
+namespace Kies.Common.Multimedia.Imaging
+{
+    public class ImageUtility : IImageHelper
+    {
+    }
+}

@@ -1,0 +1,46 @@
+namespace Kies.Interface.Framework
+{
+    /// <summary>
+    /// The categories of the plugin tree; PluginCategory names the first seven by their value.
+    /// </summary>
+    public enum PluginCategoryEnum
+    {
+        DeviceManagement = 0,
+        Library,
+        Store,
+        Local,
+        Remote,
+        BATPlugin,
+        UserGuide,
+        System,
+        Device,
+        DeviceList,
+        Disc,
+        Backup
+    }
+
+    /// <summary>
+    /// What kind of library a plugin descriptor names.
+    /// </summary>
+    public enum PluginTypeEnum
+    {
+        Plugin,
+        DeviceHost,
+        DevicePlugin,
+        DiscHost
+    }
+
+    /// <summary>
+    /// The device services a device plugin works with; a device says which it supports.
+    /// </summary>
+    public enum DeviceServiceEnum
+    {
+        NONE,
+        CONTACT,
+        MUSIC,
+        PHOTO,
+        VIDEO,
+        PODCAST,
+        EBOOK
+    }
+}

@@ -1,0 +1,6 @@
+namespace Kies.Interface.Multimedia.Imaging
+{
+    public interface IImageHelper
+    {
+    }
+}

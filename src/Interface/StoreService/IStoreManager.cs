@@ -1,0 +1,6 @@
+namespace Kies.Interface.StoreService
+{
+    public interface IStoreManager
+    {
+    }
+}
