@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 
 namespace Kies.MainFrame
@@ -50,21 +51,67 @@ namespace Kies.MainFrame
 
         public string LastSyncDate { get; set; }
 
-        public bool IsDeleteSync { get; set; }
+        /// <summary>
+        /// Whether the user chose to reset this kind's sync history; a change raises CheckChanged.
+        /// </summary>
+        public bool IsDeleteSync
+        {
+            get { return _isDeleteSync; }
+            set
+            {
+                if (_isDeleteSync != value)
+                {
+                    _isDeleteSync = value;
+                    if (CheckChanged != null)
+                    {
+                        CheckChanged();
+                    }
+                }
+            }
+        }
+
+        private bool _isDeleteSync;
     }
 
     /// <summary>
     /// A backup file of the settings' backup list.
     /// </summary>
-    public class BackUpFilesInfo
+    public class BackUpFilesInfo : INotifyPropertyChanged
     {
+        private bool _chbBackupList;
+
+        public BackUpFilesInfo()
+        {
+            PhonbookImgVisiblity = ConfigurationImgVisiblity = BookmarkImgVisiblity = PhotoImgVisiblity = MusicImgVisiblity =
+                VideoImgVisiblity = CalendarVisiblity = MemoVisiblity = MessageVisiblity = OthersVisiblity = EmailVisiblity =
+                NetVisiblity = CallVisiblity = ApplicationVisiblity = EtcVisiblity = NeviVisiblity = Visibility.Collapsed;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public string FullPath { get; set; }
         public string FileName { get; set; }
         public string ModelName { get; set; }
         public string PhoneNumber { get; set; }
         public string BackupDate { get; set; }
         public long BackupSize { get; set; }
-        public bool ChbBackupList { get; set; }
+
+        /// <summary>
+        /// Whether the file is checked in the list.
+        /// </summary>
+        public bool ChbBackupList
+        {
+            get { return _chbBackupList; }
+            set
+            {
+                _chbBackupList = value;
+                if (PropertyChanged != null)
+                {
+                    PropertyChanged(this, new PropertyChangedEventArgs("ChbBackupList"));
+                }
+            }
+        }
+
         public Visibility PhonbookImgVisiblity { get; set; }
         public Visibility ConfigurationImgVisiblity { get; set; }
         public Visibility BookmarkImgVisiblity { get; set; }

@@ -42,29 +42,6 @@ namespace Kies.Interface.MainUI
         void RegisterMessage(string message);
     }
 
-    public interface ICommonDialog
-    {
-        IOpenFileDialog OpenFileDlg { get; }
-
-        IOpenFolderDialog OpenFolderDlg { get; }
-    }
-
-    public interface IOpenFileDialog
-    {
-        string Filter { get; set; }
-
-        string FileName { get; }
-
-        bool ShowDialog();
-    }
-
-    public interface IOpenFolderDialog
-    {
-        string SelectedPath { get; }
-
-        bool ShowDialog();
-    }
-
     public interface IClipboardManager
     {
     }
