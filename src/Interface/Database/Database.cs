@@ -5,6 +5,10 @@ namespace Kies.Interface.Database
     /// </summary>
     public interface IDBManager
     {
+        /// <summary>
+        /// Appends one record, its fields in order, to the named table.
+        /// </summary>
+        void AddRecord(string table, params string[] fields);
     }
 
     public interface IDeviceFileDBManager
