@@ -662,9 +662,21 @@ namespace Kies.Locale.Resources {
             }
         }
         
+        public static string MSG_LatestVersion {
+            get {
+                return ResourceManager.GetString("MSG_LatestVersion", resourceCulture);
+            }
+        }
+        
         public static string MSG_MaxiumSize {
             get {
                 return ResourceManager.GetString("MSG_MaxiumSize", resourceCulture);
+            }
+        }
+        
+        public static string MSG_NewVersion {
+            get {
+                return ResourceManager.GetString("MSG_NewVersion", resourceCulture);
             }
         }
         
@@ -707,6 +719,12 @@ namespace Kies.Locale.Resources {
         public static string MSG_USBCableConnected3 {
             get {
                 return ResourceManager.GetString("MSG_USBCableConnected3", resourceCulture);
+            }
+        }
+        
+        public static string MSG_UpdateCheckFailed {
+            get {
+                return ResourceManager.GetString("MSG_UpdateCheckFailed", resourceCulture);
             }
         }
         

@@ -132,5 +132,18 @@ namespace Kies.Properties {
                 this["CurrentPlugin"] = value;
             }
         }
+        
+        /// <summary>
+        /// Where LiveUpdater reads the newest versions: a manifest file, relative to Kies.exe's
+        /// folder unless rooted.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("UpdateManifest.txt")]
+        public string LiveUpdateManifest {
+            get {
+                return ((string)(this["LiveUpdateManifest"]));
+            }
+        }
     }
 }
