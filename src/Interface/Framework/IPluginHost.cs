@@ -35,5 +35,20 @@ namespace Kies.Interface.Framework
         IMyfreeCodecCheck MyfreeCodecChecker { get; }
 
         bool ShowVersionCheckDlg();
+
+        /// <summary>
+        /// Adds the device plugins the host's device supports to the device host's node.
+        /// </summary>
+        void LoadDevicePlugin(IDeviceHost deviceHost);
+
+        /// <summary>
+        /// Whether the update server has a newer version of the plugin.
+        /// </summary>
+        bool CheckPluginUpdate(IPluginInfo pluginInfo);
+
+        /// <summary>
+        /// Updates the plugin once the host's own update check is done (blocks until then).
+        /// </summary>
+        void DownloadPluginUpdate(IPluginInfo pluginInfo);
     }
 }
