@@ -7,7 +7,7 @@ namespace Kies.Interface.MainUI
 {
     /// <summary>
     /// The main menu: category items (File, Edit, ...) holding items that plugins and the shell
-    /// give commands to; an item is found by its category's and its own header.
+    /// give commands to; an item is found by its category's header and its own header (or Tag).
     /// </summary>
     public interface IMenuControl
     {
