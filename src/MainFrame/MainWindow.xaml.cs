@@ -42,6 +42,13 @@ namespace Kies.MainFrame
             this.Initialized += new EventHandler(MainWindow_Initialized);
             InitializeComponent();
             this.Closing += new System.ComponentModel.CancelEventHandler(MainWindow_Closing);
+            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Closed += new EventHandler(MainWindow_Closed);
+            this.Activated += new EventHandler(MainWindow_Activated);
+            this.Deactivated += new EventHandler(MainWindow_Deactivated);
+            this.SizeChanged += new SizeChangedEventHandler(MainWindow_SizeChanged);
+            this.PreviewKeyDown += new KeyEventHandler(MainWindow_PreviewKeyDown);
+            this.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(MainWindow_PreviewMouseLeftButtonDown);
             if (ui_pluginTreeView != null)
             {
                 ui_pluginTreeView.Loaded += new RoutedEventHandler(ui_pluginTreeView_Loaded);
@@ -84,6 +91,91 @@ namespace Kies.MainFrame
                 Trace.WriteLine(ex.Message + ex.StackTrace);
             }
 
+            // CloseMenuCommand sets ShutdownMode just before it closes the window. Any other close
+            // (Alt+F4, the taskbar) goes through ClosingCommand, which closes the window itself when
+            // it may; a closing window cannot be closed again, so this close stops and the command
+            // runs after it.
+            if (App.Current.ShutdownMode != ShutdownMode.OnMainWindowClose)
+            {
+                e.Cancel = true;
+                Dispatcher.BeginInvoke(new Action(() => MainVM.ClosingCommand.Execute(e)));
+            }
+        }
+
+        /// <summary>
+        /// The view-model whose commands the window's events run.
+        /// </summary>
+        private MainWindowVM MainVM
+        {
+            get
+            {
+                return (MainWindowVM)this.DataContext;
+            }
+        }
+
+        void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            MainVM.LoadedCommand.Execute(null);
+        }
+
+        void MainWindow_Closed(object sender, EventArgs e)
+        {
+            MainVM.ClosedCommand.Execute(null);
+        }
+
+        void MainWindow_Activated(object sender, EventArgs e)
+        {
+            MainVM.ActivatedCommand.Execute(e);
+        }
+
+        void MainWindow_Deactivated(object sender, EventArgs e)
+        {
+            MainVM.DeactivatedCommand.Execute(e);
+        }
+
+        void MainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            MainVM.SizeChangedCommand.Execute(e);
+        }
+
+        void MainWindow_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            MainVM.PreviewKeyDownCommand.Execute(e);
+        }
+
+        void MainWindow_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            MainVM.PreviewMouseLeftButtonDownCommand.Execute(e);
+        }
+
+        private void ui_panelTitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            MainVM.TitlebarMouseLeftButtonDownCommand.Execute(this);
+        }
+
+        private void ui_sidebarSplitter_DragDelta(object sender, DragDeltaEventArgs e)
+        {
+            MainVM.SidebarDragDeltaCommand.Execute(e);
+        }
+
+        private void ui_thumbRightResize_DragDelta(object sender, DragDeltaEventArgs e)
+        {
+            MainVM.RightThumbResizeDragDeltaCommand.Execute(e);
+        }
+
+        private void ui_grdContent_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            MainVM.ContentAreaSizeChangedCommand.Execute(e);
+        }
+
+        private void ui_mediaController_Loaded(object sender, RoutedEventArgs e)
+        {
+            MainVM.MediaControllerLoadedCommand.Execute(sender);
+        }
+
+        private void ui_statusBar_Loaded(object sender, RoutedEventArgs e)
+        {
+            MainVM.StatusBarLoadedCommand.Execute(sender);
         }
 
         private void ui_EditableTextBlockDeivceName_EditableTextChanged(object sender, Kies.UI.Controls.EditableTextChangedEventArgs e)

@@ -2047,8 +2047,8 @@ namespace Kies.MainFrame
 
                 RememberedLeft = mainWindow.Left;
                 RememberedTop = mainWindow.Top;
-                RememberedWidth = double.IsNaN(mainWindow.ActualWidth) ? mainWindow.Width : mainWindow.ActualWidth;
-                RememberedHeight = double.IsNaN(mainWindow.ActualHeight) ? mainWindow.Height : mainWindow.ActualHeight;
+                RememberedWidth = mainWindow.ActualWidth == 0 ? mainWindow.Width : mainWindow.ActualWidth;
+                RememberedHeight = mainWindow.ActualHeight == 0 ? mainWindow.Height : mainWindow.ActualHeight;
 
                 if (Screen.AllScreens.Length > 1)
                 {
@@ -2340,6 +2340,9 @@ namespace Kies.MainFrame
                     WindowInteropHelper WIH = new WindowInteropHelper(System.Windows.Application.Current.MainWindow);
 
                     hWindow = WIH.Handle;
+
+                    // Device-independent units per device pixel: MoveWindow takes device pixels.
+                    MainScale = 1 / PresentationSource.FromVisual(System.Windows.Application.Current.MainWindow).CompositionTarget.TransformToDevice.M11;
                 }
 
                 double width = dragDeltaEventArgs.HorizontalChange / MainScale;
