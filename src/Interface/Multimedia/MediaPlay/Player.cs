@@ -27,7 +27,7 @@ namespace Kies.Interface.Multimedia.MediaPlay
     }
 
     /// <summary>
-    /// What plays one media item: its position and length, and its volume.
+    /// What plays one media item: its position and length, its volume and mute.
     /// </summary>
     public interface IMediaPlayControl
     {
@@ -36,21 +36,36 @@ namespace Kies.Interface.Multimedia.MediaPlay
         TimeSpan Total { get; }
 
         double Volume { get; set; }
+
+        /// <summary>
+        /// Silences the item without changing its volume.
+        /// </summary>
+        bool IsMute { get; set; }
     }
 
     /// <summary>
-    /// The play list a plugin gives the player: the items' sources by index.
+    /// The play list a plugin gives the player: its items' files by index, and the item the player
+    /// is on. The player moves CurrentIndex as items end and next/previous are pressed.
     /// </summary>
     public interface IPlayListControl
     {
         int CurrentIndex { get; set; }
 
+        /// <summary>
+        /// The index of the list's last item (Total - 1).
+        /// </summary>
         int LastIndex { get; }
 
         int Total { get; }
 
+        /// <summary>
+        /// The cover of the current item, or null.
+        /// </summary>
         BitmapImage Image { get; }
 
+        /// <summary>
+        /// The file of the item at index.
+        /// </summary>
         string GetSource(int index);
     }
 
@@ -89,6 +104,12 @@ namespace Kies.Interface.Multimedia.MediaPlay
 
         event Action<IPlayListControl> PlayListProviderChanged;
 
+        /// <summary>
+        /// Raised when the bar's play button is pressed with nothing loaded, so the plugin that owns
+        /// the bar can give the player its play list (Play follows).
+        /// </summary>
+        event Action<IPlayerControl> PlayButtonClicked;
+
         string Source { get; set; }
 
         IPlugin OwnerPlugin { get; set; }
@@ -112,6 +133,8 @@ namespace Kies.Interface.Multimedia.MediaPlay
         PlayOrderTypeEnum PlayOrderType { get; set; }
 
         string DisplayMessageMain { get; set; }
+
+        string DisplayMessageSub { get; set; }
 
         bool IsEnablePrevButton { get; set; }
 
@@ -141,16 +164,46 @@ namespace Kies.Interface.Multimedia.MediaPlay
 
         void PlayPrev();
 
+        /// <summary>
+        /// Plays the play list's item at index.
+        /// </summary>
+        void PlaySpecificItem(int index);
+
         bool IsNextPlayItem();
 
         void ResetMediaPlayControl();
     }
 
     /// <summary>
-    /// Plays media items on the UI thread for the player control.
+    /// Plays media files on the UI thread for the player control, one at a time.
     /// </summary>
     public interface IPlayManager
     {
+        event Action<IMediaPlayControl> MediaEnded;
+
+        event Action<IMediaPlayControl, Exception> MediaFailed;
+
+        /// <summary>
+        /// Raised twice a second while an item plays, for the position.
+        /// </summary>
+        event Action<IMediaPlayControl> ProgressUpdated;
+
+        IVideoPlayerUI VideoPlayerUI { get; }
+
+        /// <summary>
+        /// Opens the file, closing the one before, and gives the control of its kind (audio or video).
+        /// </summary>
+        IMediaPlayControl Open(string source);
+
+        void Play();
+
+        void Pause();
+
+        void Stop();
+
+        void Close();
+
+        void Seek(TimeSpan position);
     }
 
     /// <summary>
