@@ -3581,7 +3581,7 @@ namespace Kies.MainFrame
                 {
                     if (dial.DialogResult == true)
                     {
-                        string url = "http://download.example/global/allshare/pcsw/download/AllSharePCSW.exe";
+                        string url = Settings.Default.AllShareDownloadUrl;
 
                         string tempFolder = Environment.GetEnvironmentVariable("TEMP");
                         string path = String.Empty;

@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace Kies.Popup
@@ -12,6 +13,21 @@ namespace Kies.Popup
             InitializeComponent();
         }
 
+        /// <summary>
+        /// True when the user chose to download; null while the notice was closed without a choice.
+        /// </summary>
         public bool? DialogResult { get; set; }
+
+        private void DownloadButton_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+            Window.GetWindow(this).Close();
+        }
+
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+            Window.GetWindow(this).Close();
+        }
     }
 }

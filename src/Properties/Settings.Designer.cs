@@ -132,5 +132,14 @@ namespace Kies.Properties {
                 this["CurrentPlugin"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/allshare/AllSharePCSW.exe")]
+        public string AllShareDownloadUrl {
+            get {
+                return ((string)(this["AllShareDownloadUrl"]));
+            }
+        }
     }
 }
