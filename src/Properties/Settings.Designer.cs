@@ -145,5 +145,14 @@ namespace Kies.Properties {
                 return ((string)(this["LiveUpdateManifest"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/allshare/AllSharePCSW.exe")]
+        public string AllShareDownloadUrl {
+            get {
+                return ((string)(this["AllShareDownloadUrl"]));
+            }
+        }
     }
 }
