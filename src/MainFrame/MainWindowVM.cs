@@ -849,8 +849,8 @@ namespace Kies.MainFrame
 
             InitMenu();
 
-            PluginHost.LoadPluginConfiguration();
             PluginHost.PluginTree.PropertyChanged += new PropertyChangedEventHandler(PluginTree_PropertyChanged);
+            PluginHost.LoadPluginConfiguration();
 
             Thread deviceDetectThread = new Thread(new ThreadStart(DeviceDetectTimeThread));
             deviceDetectThread.IsBackground = true;

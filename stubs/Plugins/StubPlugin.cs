@@ -64,7 +64,7 @@ namespace Kies.Stubs.Plugins
         /// <summary>
         /// Makes the view on the first load; the shell loads plugins on the UI thread.
         /// </summary>
-        public void LoadPlugin()
+        public virtual void LoadPlugin()
         {
             if (_mainView == null)
             {
