@@ -572,6 +572,18 @@ namespace Kies.Locale.Resources {
             }
         }
         
+        public static string MSG_BluetoothConnectFail {
+            get {
+                return ResourceManager.GetString("MSG_BluetoothConnectFail", resourceCulture);
+            }
+        }
+        
+        public static string MSG_BluetoothGuide {
+            get {
+                return ResourceManager.GetString("MSG_BluetoothGuide", resourceCulture);
+            }
+        }
+        
         public static string MSG_CannotPluginLoad {
             get {
                 return ResourceManager.GetString("MSG_CannotPluginLoad", resourceCulture);
@@ -629,6 +641,12 @@ namespace Kies.Locale.Resources {
         public static string MSG_ErrFindFile {
             get {
                 return ResourceManager.GetString("MSG_ErrFindFile", resourceCulture);
+            }
+        }
+        
+        public static string MSG_FUS_AgentUpdate {
+            get {
+                return ResourceManager.GetString("MSG_FUS_AgentUpdate", resourceCulture);
             }
         }
         

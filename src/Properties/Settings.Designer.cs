@@ -132,5 +132,29 @@ namespace Kies.Properties {
                 this["CurrentPlugin"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("FirmwareServer/FirmwareServer.xml")]
+        public string FirmwareServerUrl {
+            get {
+                return ((string)(this["FirmwareServerUrl"]));
+            }
+            set {
+                this["FirmwareServerUrl"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("External/FUS/FirmwareAgent.exe")]
+        public string FUSAgentPath {
+            get {
+                return ((string)(this["FUSAgentPath"]));
+            }
+            set {
+                this["FUSAgentPath"] = value;
+            }
+        }
     }
 }

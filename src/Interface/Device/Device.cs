@@ -55,6 +55,8 @@ namespace Kies.Interface.Device
 
         string PhoneNumber { get; }
 
+        string FirmwareVersion { get; }
+
         MusicInfo MusicInfo { get; }
 
         PhotoInfo PhotoInfo { get; }

@@ -1,11 +1,13 @@
-using System;
+using System.Windows;
 using System.Windows.Controls;
 using Kies.Interface.Device;
+using Kies.Locale.Resources;
 
 namespace Kies.Common.MainUI.View
 {
     /// <summary>
-    /// Connects a device over Bluetooth.
+    /// Connects a device over Bluetooth: guides the user until a device connects, which ends the
+    /// popup, and shows a failed connection.
     /// </summary>
     public partial class BluetoothConnection : UserControl
     {
@@ -16,12 +18,17 @@ namespace Kies.Common.MainUI.View
 
         public void DeviceServiceCenter_OnDeviceConnected(IDeviceHelper deviceHelper)
         {
-            throw new NotImplementedException();
+            // The handler stays subscribed after the popup has ended; then there is no window.
+            Window window = Window.GetWindow(this);
+            if (window != null)
+            {
+                window.DialogResult = true;
+            }
         }
 
         public void DeviceServiceCenter_OnErrorMessage(IDeviceHelper deviceHelper)
         {
-            throw new NotImplementedException();
+            ui_txtError.Text = string.Format(Res.MSG_BluetoothConnectFail, deviceHelper.DeviceName);
         }
     }
 }
