@@ -2,8 +2,8 @@
 // cannot be had here. Instead of phones on USB or Bluetooth it announces the devices a user
 // describes in a file (Devices.xml in Kies' working folder), read at each Scan:
 //   <Devices>
-//     <Device Id="USB\VID_04E8&amp;PID_6601\1" Model="GT-I9000" Name="Galaxy S" PhoneNumber="0101234"
-//             Type="Phone" Firmware="Android" Version="I9000XXJF3" Services="CONTACT,MUSIC,PHOTO"
+//     <Device Id="USB\VID_1234&amp;PID_5678\1" Model="PH-100" Name="Phone One" PhoneNumber="0101234"
+//             Type="Phone" Firmware="Android" Version="PH100A1" Services="CONTACT,MUSIC,PHOTO"
 //             Music="MP3,AAC" Photo="JPEG" Video="MP4" />
 //   </Devices>
 // A described device connects, one no longer described disconnects. Dummy="true" connects it as

@@ -56,14 +56,14 @@ namespace Kies.Tests
             _deviceCenter.FindConnectedDevice();
         }
 
-        private const string Phone = "<Device Id='1' Model='GT-I9000' Name='Galaxy' PhoneNumber='0101234' Services='CONTACT,MUSIC' Music='MP3,AAC' Task='Backup' />";
-        private const string Player = "<Device Id='2' Model='YP-R1' Type='MP3' Firmware='MP3' Version='1.9' />";
+        private const string Phone = "<Device Id='1' Model='PH-100' Name='Phone' PhoneNumber='0101234' Services='CONTACT,MUSIC' Music='MP3,AAC' Task='Backup' />";
+        private const string Player = "<Device Id='2' Model='MP-10' Type='MP3' Firmware='MP3' Version='1.9' />";
 
         [Fact]
         public void DescribedDeviceConnectsWithItsServicesAndTaskAndDisconnectsWhenNoLongerDescribed()
         {
             Describe(Phone);
-            Assert.Equal(new[] { "connected Galaxy" }, _events);
+            Assert.Equal(new[] { "connected Phone" }, _events);
             IDeviceInfo info = Assert.Single(_deviceCenter.GetConnectedDeviceList());
             Assert.Equal(DeviceType.Phone, info.Type);
             IDeviceHelper helper = _deviceCenter.GetDeviceHelper(info);
@@ -76,7 +76,7 @@ namespace Kies.Tests
             Assert.Equal(string.Empty, helper.GetCurrentTask());
 
             Describe();
-            Assert.Equal(new[] { "disconnected Galaxy" }, _events);
+            Assert.Equal(new[] { "disconnected Phone" }, _events);
             Assert.Empty(_deviceCenter.GetConnectedDeviceList());
         }
 
@@ -86,29 +86,29 @@ namespace Kies.Tests
             Describe(Phone, Player);
             _events.Clear();
             _deviceCenter.GetDeviceHelper(_deviceCenter.GetConnectedDeviceList()[0]).Device.Close(DisconnectionOrigin.User);
-            Assert.Equal(new[] { "disconnected Galaxy" }, _events);
+            Assert.Equal(new[] { "disconnected Phone" }, _events);
 
             _deviceCenter.CloseAllDeviceForFUS();
             _deviceCenter.FindConnectedDevice();
-            Assert.Equal(new[] { "disconnected Galaxy", "disconnected YP-R1", "connected YP-R1" }, _events);
+            Assert.Equal(new[] { "disconnected Phone", "disconnected MP-10", "connected MP-10" }, _events);
 
             Describe(Player);
             Describe(Phone, Player);
-            Assert.Equal(new[] { "connected Galaxy" }, _events);
+            Assert.Equal(new[] { "connected Phone" }, _events);
         }
 
         [Fact]
         public void DescriptionChangesUnlockAndIdentifyDevicesAndFailedConnectionsAreReported()
         {
-            Describe("<Device Id='3' Model='SGH-T959' Dummy='true' Locked='true' />", "<Device Id='4' Model='SGH-X' BluetoothError='true' />");
-            Assert.Equal(new[] { "connected SGH-T959", "error SGH-X" }, _events);
+            Describe("<Device Id='3' Model='PH-200' Dummy='true' Locked='true' />", "<Device Id='4' Model='PH-300' BluetoothError='true' />");
+            Assert.Equal(new[] { "connected PH-200", "error PH-300" }, _events);
             Assert.True(_deviceCenter.GetDeviceHelper(_deviceCenter.GetConnectedDeviceList()[0]).Device.IsDummyDevice);
 
-            Describe("<Device Id='3' Model='SGH-T959' Dummy='true' />", "<Device Id='4' Model='SGH-X' BluetoothError='true' />");
-            Assert.Equal(new[] { "unlocked SGH-T959" }, _events);
+            Describe("<Device Id='3' Model='PH-200' Dummy='true' />", "<Device Id='4' Model='PH-300' BluetoothError='true' />");
+            Assert.Equal(new[] { "unlocked PH-200" }, _events);
 
-            Describe("<Device Id='3' Model='SGH-T959' />");
-            Assert.Equal(new[] { "disconnected SGH-T959", "connected SGH-T959" }, _events);
+            Describe("<Device Id='3' Model='PH-200' />");
+            Assert.Equal(new[] { "disconnected PH-200", "connected PH-200" }, _events);
         }
 
         [Fact]
@@ -145,18 +145,18 @@ namespace Kies.Tests
             settings["FirmwareServerUrl"] = server;
             try
             {
-                File.WriteAllText(server, "<FirmwareServer><Firmware Model='GT-I9000' Version='I9000XXJF3' OS='2.1' />" +
-                    "<Firmware Model='GT-I9000' Version='I9000XXJPO' OS='2.2' /><Firmware Model='YP-R1' Version='1.10' /></FirmwareServer>");
-                Describe(Phone, Player, "<Device Id='5' Model='YP-R1' Type='MP3' Version='1.10' />", "<Device Id='6' Model='GT-S5230' />");
+                File.WriteAllText(server, "<FirmwareServer><Firmware Model='PH-100' Version='PH100A1' OS='2.1' />" +
+                    "<Firmware Model='PH-100' Version='PH100B2' OS='2.2' /><Firmware Model='MP-10' Version='1.10' /></FirmwareServer>");
+                Describe(Phone, Player, "<Device Id='5' Model='MP-10' Type='MP3' Version='1.10' />", "<Device Id='6' Model='PH-900' />");
                 IList<IDeviceInfo> devices = _deviceCenter.GetConnectedDeviceList();
                 UpdateDeviceInfo update;
                 FirmwareUpdateInfo.FirmwareException error;
 
                 // A phone gets the server's newest firmware, its plugin comparing the versions.
                 Assert.True(DeviceDownloader.CheckUpdateDevice(devices[0], out update, out error));
-                Assert.Equal("I9000XXJPO", update.NewVersion);
-                Assert.True(FirmwareUpdateInfo.IsFromEclairToFroyoUpdate("GT-I9000", "Android", "I9000XXJF3", "I9000XXJPO"));
-                Assert.False(FirmwareUpdateInfo.IsFromEclairToFroyoUpdate("GT-I9000", "Android", "I9000XXJPO", "I9000XXJPO"));
+                Assert.Equal("PH100B2", update.NewVersion);
+                Assert.True(FirmwareUpdateInfo.IsFromEclairToFroyoUpdate("PH-100", "Android", "PH100A1", "PH100B2"));
+                Assert.False(FirmwareUpdateInfo.IsFromEclairToFroyoUpdate("PH-100", "Android", "PH100B2", "PH100B2"));
 
                 // An MP3 player's version is read from it: 1.10 comes after 1.9.
                 Assert.Equal("1.9", DeviceDownloader.GetMP3Version(devices[1], _deviceCenter));

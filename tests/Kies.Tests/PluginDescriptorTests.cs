@@ -3,6 +3,9 @@ using System.Xml.Serialization;
 using Kies.Interface.Framework;
 using Xunit;
 
+// The tests share the user's registry key of Kies, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Kies.Tests
 {
     public class PluginDescriptorTests

@@ -174,7 +174,7 @@ namespace Kies.Common.DeviceServiceLib.FirmwareUpdate.Downloader
 
         /// <summary>
         /// Compares two versions: by number when both are dotted numbers (1.10 after 1.9), else
-        /// as text (firmware names such as I9000XXJPO).
+        /// as text (firmware names such as PH100B2).
         /// </summary>
         public static int CompareVersion(string version, string otherVersion)
         {
