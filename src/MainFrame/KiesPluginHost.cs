@@ -249,7 +249,7 @@ namespace Kies.MainFrame
             {
                 foreach (PluginCategoryVM categoryVM in _pluginTree.PluginCategoryVMList)
                 {
-                    if (categoryVM.CategoryType == PluginCategoryEnum.DeviceManagement)
+                    if (categoryVM.CategoryType == PluginCategoryEnum.Device)
                     {
                         foreach (PluginTreeItemVM treeItemVM in categoryVM.Children)
                         {

@@ -191,6 +191,61 @@ namespace Kies.MainFrame
             }
         }
 
+        #region plugin tree
+        /// <summary>
+        /// The tree node whose template element raised the event.
+        /// </summary>
+        private static PluginTreeItemVM TreeItemOf(object sender)
+        {
+            return (PluginTreeItemVM)((FrameworkElement)sender).DataContext;
+        }
+
+        private void TreeItem_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            TreeItemOf(sender).ContextMenuOpeningCommand.Execute(((FrameworkElement)sender).ContextMenu);
+        }
+
+        private void TreeItem_ContextMenuClosing(object sender, ContextMenuEventArgs e)
+        {
+            TreeItemOf(sender).ContextMenuClosingCommand.Execute(null);
+        }
+
+        private void TreeItem_PreviewMouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            TreeItemOf(sender).PreviewMouseRightButtonUpCommand.Execute(e);
+        }
+
+        private void TreeItem_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            TreeItemOf(sender).PreviewMouseLeftButtonUpCommand.Execute(e);
+        }
+
+        private void TreeItem_PreviewDragEnter(object sender, DragEventArgs e)
+        {
+            TreeItemOf(sender).PreviewDragEnterCommand.Execute(null);
+        }
+
+        private void TreeItem_PreviewDragLeave(object sender, DragEventArgs e)
+        {
+            TreeItemOf(sender).PreviewDragLeaveCommand.Execute(e);
+        }
+
+        private void DeviceHost_PreviewDragEnter(object sender, DragEventArgs e)
+        {
+            ((DeviceHostVM)TreeItemOf(sender)).DevicePreviewDragEnterCommand.Execute(null);
+        }
+
+        private void DeviceHost_PreviewDragLeave(object sender, DragEventArgs e)
+        {
+            ((DeviceHostVM)TreeItemOf(sender)).DevicePreviewDragLeaveCommand.Execute(null);
+        }
+
+        private void DeviceHost_PreviewDrop(object sender, DragEventArgs e)
+        {
+            ((DeviceHostVM)TreeItemOf(sender)).DevicePreviewDropCommand.Execute(null);
+        }
+        #endregion
+
         #region event handler
         private void OnSidebarMenuPluginMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {

@@ -1,3 +1,4 @@
+using GongSolutions.Wpf.DragDrop;
 using Kies.Interface.Framework;
 
 namespace Kies.MainFrame
@@ -8,6 +9,8 @@ namespace Kies.MainFrame
     /// </summary>
     public class PluginPlaylistVM : PluginTreeItemVM
     {
+        private bool _isDragOverPluginTreeItem;
+
         public PluginPlaylistVM(IPluginPlaylist pluginPlaylist, PluginVM pluginVM)
             : base(pluginVM, false)
         {
@@ -16,6 +19,34 @@ namespace Kies.MainFrame
         }
 
         public IPluginPlaylist PluginPlaylist { get; private set; }
+
+        /// <summary>
+        /// The playlist's own highlight while a drag is over it.
+        /// </summary>
+        public override bool IsDragOverPluginTreeItem
+        {
+            get { return _isDragOverPluginTreeItem; }
+            set
+            {
+                _isDragOverPluginTreeItem = value;
+                OnPropertyChanged("IsDragOverPluginTreeItem");
+            }
+        }
+
+        /// <summary>
+        /// Drags over a playlist go to its plugin's node; the plugin finds the playlist from the
+        /// drop target.
+        /// </summary>
+        public override void DragOver(DropInfo dropInfo)
+        {
+            Parent.DragOver(dropInfo);
+        }
+
+        public override void Drop(DropInfo dropInfo)
+        {
+            IsDragOverPluginTreeItem = false;
+            Parent.Drop(dropInfo);
+        }
 
         protected override void OnSelected()
         {

@@ -161,8 +161,8 @@ namespace Kies.MainFrame
             //When clicked a plugin
             if (this.IsSelected && Plugin != PluginTree.CurrentPlugin)
             {
-                //Reverted to existing plugin if categorytype is 0(DeviceManagement)          
-                if (Plugin.CategoryType == PluginCategoryEnum.DeviceManagement && !Plugin.IsLoading && Plugin is IDeviceHost && ((IDeviceHost)this.Plugin).DeviceHelper != null)
+                //Reverted to existing plugin if categorytype is 0(Device)          
+                if (Plugin.CategoryType == PluginCategoryEnum.Device && !Plugin.IsLoading && Plugin is IDeviceHost && ((IDeviceHost)this.Plugin).DeviceHelper != null)
                 {
                     var ctl = this.Plugin as ILoadingDeviceContents;
                     if (ctl != null && !ctl.isContentsLoadingCompleted)

@@ -1,7 +1,8 @@
 // Stand-in for the plugins Kies hosts (separate products, not in this repository): what they have
-// in common as IPlugin. Each shows a MainView saying what it is, takes no drops and answers no
-// plugin message; on its first selection it asks the host whether the update server has a newer
-// version of it.
+// in common as IPlugin. Each shows a MainView saying what it is (and is that view's data context),
+// takes no drops and answers no plugin message unless it says otherwise; on its first selection it
+// asks the host whether the update server has a newer version of it.
+using System.ComponentModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,7 +11,7 @@ using Kies.Interface.Framework;
 
 namespace Kies.Stubs.Plugins
 {
-    public abstract class StubPlugin : IPlugin
+    public abstract class StubPlugin : IPlugin, INotifyPropertyChanged
     {
         private readonly IPluginHost _pluginHost;
         private UserControl _mainView;
@@ -36,6 +37,16 @@ namespace Kies.Stubs.Plugins
         /// What the plugin is, as its MainView shows it.
         /// </summary>
         public abstract string Description { get; }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Tells the view that what the plugin is has changed.
+        /// </summary>
+        protected void OnDescriptionChanged()
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Description"));
+        }
 
         public UserControl MainView
         {
@@ -100,7 +111,7 @@ namespace Kies.Stubs.Plugins
             thread.Start();
         }
 
-        public bool OnReceivePluginMessage(object param)
+        public virtual bool OnReceivePluginMessage(object param)
         {
             return false;
         }
@@ -110,12 +121,12 @@ namespace Kies.Stubs.Plugins
             return true;
         }
 
-        public void DragOver(DropInfo dropInfo)
+        public virtual void DragOver(DropInfo dropInfo)
         {
             dropInfo.Effects = DragDropEffects.None;
         }
 
-        public void Drop(DropInfo dropInfo)
+        public virtual void Drop(DropInfo dropInfo)
         {
         }
 

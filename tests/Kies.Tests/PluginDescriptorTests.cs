@@ -1,6 +1,8 @@
 using System.IO;
 using System.Xml.Serialization;
 using Kies.Interface.Framework;
+using Kies.Locale.Resources;
+using Kies.MainFrame;
 using Xunit;
 
 // The tests share the user's registry key of Kies, so they run one at a time.
@@ -38,6 +40,18 @@ namespace Kies.Tests
             Assert.Equal(2, info.OrderInCategory);
             Assert.Equal("2.0", info.SDKVersion);
             Assert.Equal(typeof(SamplePlugin).FullName, info.PluginType.FullName);
+        }
+
+        [Fact]
+        public void DeviceDescriptorIsInTheConnectedDeviceCategoryAndIsWrittenBackAsDevice()
+        {
+            KiesPluginInfo info = Read(Descriptor("DeviceHost.dll", "DeviceHostPlugin").Replace("Library", "Device"));
+
+            Assert.Equal(PluginCategoryEnum.DeviceManagement, info.CategoryType);
+            Assert.Equal(Res.MNU_ConnectedDevice, new PluginCategory(info.CategoryType).Name);
+            StringWriter writer = new StringWriter();
+            new XmlSerializer(typeof(KiesPluginInfo)).Serialize(writer, info);
+            Assert.Contains("<CategoryType>Device</CategoryType>", writer.ToString());
         }
 
         [Fact]

@@ -19,8 +19,9 @@ namespace Kies.UI.Controls
     }
 
     /// <summary>
-    /// Shows Text in a text block; in edit mode a LenTextBox edits it, and leaving the box (focus
-    /// lost or Enter) commits the text and raises EditableTextChanged when it changed.
+    /// Shows Text in a text block; a double-click puts it in edit mode, where a LenTextBox edits
+    /// it, and leaving the box (focus lost or Enter) commits the text and raises
+    /// EditableTextChanged when it changed.
     /// </summary>
     public class EditableTextBlock : ContentControl
     {
@@ -61,6 +62,13 @@ namespace Kies.UI.Controls
         {
             get { return (bool)GetValue(IsInEditModeProperty); }
             set { SetValue(IsInEditModeProperty, value); }
+        }
+
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            IsInEditMode = true;
+            e.Handled = true;
         }
 
         private void ShowMode()

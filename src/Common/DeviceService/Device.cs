@@ -56,6 +56,7 @@ namespace Kies.Common.DeviceService
         public string DisplayName
         {
             get { return string.IsNullOrEmpty(_description.Name) ? _description.Model : _description.Name; }
+            set { _description.Name = value; }
         }
 
         public string ModelName

@@ -51,7 +51,10 @@ namespace Kies.Interface.Device
 
         string USBHWID { get; }
 
-        string DisplayName { get; }
+        /// <summary>
+        /// Set when the user renames the device in the tree.
+        /// </summary>
+        string DisplayName { get; set; }
 
         string PhoneNumber { get; }
 

@@ -31,6 +31,9 @@ namespace Kies.Interface.Framework
 
     public interface IPluginPlaylist
     {
-        string Name { get; }
+        /// <summary>
+        /// Set when the user renames the playlist in the tree.
+        /// </summary>
+        string Name { get; set; }
     }
 }

@@ -1,11 +1,16 @@
+using System.Xml.Serialization;
+
 namespace Kies.Interface.Framework
 {
     /// <summary>
     /// The categories of the plugin tree; PluginCategory names the first seven by their value.
+    /// Device and DeviceManagement are one value, the connected-device category; descriptors spell it Device.
     /// </summary>
     public enum PluginCategoryEnum
     {
-        DeviceManagement = 0,
+        Device = 0,
+        [XmlIgnore]
+        DeviceManagement = Device,
         Library,
         Store,
         Local,
@@ -13,7 +18,6 @@ namespace Kies.Interface.Framework
         BATPlugin,
         UserGuide,
         System,
-        Device,
         DeviceList,
         Disc,
         Backup

@@ -1,11 +1,13 @@
 // Stand-in for the disc (CD ripping) host plugin: the tree node of an audio CD in a drive. It
-// checks a drive for audio tracks and ejects the disc; it rips nothing, so there is nothing to
-// cancel.
+// checks a drive for audio tracks and ejects the disc (also Ctrl+E, DiscEjectCommand); it rips
+// nothing, so there is nothing to cancel.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Windows.Input;
 using Kies.Interface.Framework;
+using Kies.MVVM;
 
 namespace Kies.Stubs.Plugins
 {
@@ -14,7 +16,10 @@ namespace Kies.Stubs.Plugins
         public DiscHostPlugin(IPluginHost pluginHost)
             : base(pluginHost)
         {
+            DiscEjectCommand = new RelayCommand(x => Eject());
         }
+
+        public ICommand DiscEjectCommand { get; private set; }
 
         public string DriveLetter { get; set; }
 
@@ -24,11 +29,11 @@ namespace Kies.Stubs.Plugins
         }
 
         /// <summary>
-        /// The tree keeps disc hosts under DeviceManagement; the descriptor's category is Disc.
+        /// The tree keeps disc hosts with the devices; the descriptor's category is Disc.
         /// </summary>
         public override PluginCategoryEnum CategoryType
         {
-            get { return PluginCategoryEnum.DeviceManagement; }
+            get { return PluginCategoryEnum.Device; }
         }
 
         public override string Description
