@@ -58,14 +58,15 @@ namespace Kies.Popup
         }
 
         /// <summary>
-        /// Starts the download; the popup calls it once it is shown.
+        /// Starts the download, a relative address taken from Kies' folder; the popup calls it once
+        /// it is shown.
         /// </summary>
         public void StartDownload()
         {
             _client = new WebClient();
             _client.DownloadProgressChanged += (sender, e) => Progress = e.ProgressPercentage;
             _client.DownloadFileCompleted += Client_DownloadFileCompleted;
-            _client.DownloadFileAsync(new Uri(_url), _path);
+            _client.DownloadFileAsync(new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), _url), _path);
         }
 
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)

@@ -148,7 +148,7 @@ namespace Kies.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/allshare/AllSharePCSW.exe")]
+        [global::System.Configuration.DefaultSettingValueAttribute("AllShare/AllSharePCSW.exe")]
         public string AllShareDownloadUrl {
             get {
                 return ((string)(this["AllShareDownloadUrl"]));

@@ -97,7 +97,7 @@ namespace DeviceModules
             List<DeviceDescription> described;
             try
             {
-                described = Read();
+                described = Read(_descriptionFile);
             }
             catch (Exception e) when (e is InvalidOperationException || e is IOException)
             {
@@ -187,13 +187,13 @@ namespace DeviceModules
             DeviceConnected?.Invoke(description);
         }
 
-        private List<DeviceDescription> Read()
+        public static List<DeviceDescription> Read(string descriptionFile)
         {
-            if (!File.Exists(_descriptionFile))
+            if (!File.Exists(descriptionFile))
             {
                 return new List<DeviceDescription>();
             }
-            using (FileStream stream = new FileStream(_descriptionFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (FileStream stream = new FileStream(descriptionFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return ((DeviceDescriptionList)new XmlSerializer(typeof(DeviceDescriptionList)).Deserialize(stream)).Devices;
             }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
+using CmdAgentLib;
 using Kies.Common.DeviceService;
 using Kies.Common.DeviceServiceLib.FirmwareUpdate.Common;
 using Kies.Common.DeviceServiceLib.FirmwareUpdate.Downloader;
@@ -179,6 +181,45 @@ namespace Kies.Tests
             finally
             {
                 settings["FirmwareServerUrl"] = serverUrl;
+            }
+        }
+
+        [Fact]
+        public void DriverCheckerAnswersWhetherADescribedDeviceHasTheUsbIds()
+        {
+            Describe("<Device Id='USB\\VID_1234&amp;PID_5678\\1' Model='PH-100' />");
+            string file = Path.Combine(_folder, DeviceCenter.DeviceDescriptionFileName);
+            Assert.NotEqual(0, ToolPrograms.Program.CheckDriver(file, new[] { "/vid:1234", "/pid:5678" }));
+            Assert.Equal(0, ToolPrograms.Program.CheckDriver(file, new[] { "/vid:1234", "/pid:5679" }));
+        }
+
+        [Fact]
+        public void AgentTakesTheShortestPrefixThatIsAFileAsTheProgram()
+        {
+            string program = Path.Combine(_folder, "Program Files", "Installer.exe");
+            Directory.CreateDirectory(Path.GetDirectoryName(program));
+            File.WriteAllText(program, string.Empty);
+
+            ProcessStartInfo info = AdminCmdAgent.StartInfo(program + " " + _folder);
+            Assert.Equal(program, info.FileName);
+            Assert.Equal(_folder, info.Arguments);
+        }
+
+        [Fact]
+        public void DeviceModuleRegistrationWritesTheClassKeysPerUserAndRemovesThem()
+        {
+            string[] keys = { @"Software\Classes\CLSID\{7A1A13F5-B96B-492A-B591-D7526E0B3013}", @"Software\Classes\Interface\{29D72023-A239-4879-8F27-38165C14C208}",
+                @"Software\Classes\CLSID\{051CAC4C-67FC-4C03-A16C-518E7D00C491}", @"Software\Classes\CLSID\{C3FD36E4-95FE-45FE-98CF-89925EE287B1}" };
+            DeviceModules.Program.Main(new[] { "/regserver" });
+            foreach (string key in keys)
+            {
+                Assert.False(string.IsNullOrEmpty((string)Registry.CurrentUser.OpenSubKey(key).GetValue(null)));
+            }
+
+            DeviceModules.Program.Main(new[] { "/unregserver" });
+            foreach (string key in keys)
+            {
+                Assert.Null(Registry.CurrentUser.OpenSubKey(key));
             }
         }
     }
