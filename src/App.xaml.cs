@@ -173,6 +173,7 @@ namespace Kies
         protected override void OnStartup(StartupEventArgs e)
         {
             var mutexName = @"Guid(894EF89C-A99A-48fb-BDF9-0D26DB8B825E)";
+            bool isMutexOwned = false;
             try
             {
                 bool KillFlag = false;
@@ -246,7 +247,7 @@ namespace Kies
                                 SetForegroundWindow(proc.MainWindowHandle);
                                 IsShutDown = true;
                                 this.Shutdown();
-                                break;
+                                return;
                             }
                         }
                         else if (procName == "KIESHELPER" && procId != currentProcId)
@@ -256,7 +257,7 @@ namespace Kies
                                 SetForegroundWindow(proc.MainWindowHandle);
                                 IsShutDown = true;
                                 this.Shutdown();
-                                break;
+                                return;
                             }
                             else
                             {
@@ -281,6 +282,7 @@ namespace Kies
                 }
                 else
                 {
+                    isMutexOwned = true;
                     if (CheckPendingDeleteFile() == true)
                     {
                         IsShutDown = true;
@@ -291,6 +293,15 @@ namespace Kies
             catch (Exception ex)
             {
                 THNRLogger.Log(ex.Message);
+
+                // A failed check of the running instance ends this start, which does not hold the
+                // single-instance mutex (a wait that finds it abandoned does take it).
+                if (!isMutexOwned && !(ex is AbandonedMutexException))
+                {
+                    IsShutDown = true;
+                    this.Shutdown();
+                    return;
+                }
             }
 
             if (IsKiesUpdateUtilRunning())

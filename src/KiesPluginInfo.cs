@@ -55,13 +55,14 @@ public class KiesPluginInfo : ICloneable, IPluginInfo
 			{
 				try
 				{
-					// A failed load is swallowed and the field stays null, so every later read
+					// A failed load is logged and the field stays null, so every later read
 					// retries the load and callers must handle a null assembly.
 					_PluginAssembly = Assembly.LoadFrom(DllName);
 				}
 				catch (Exception ex)
 				{
 					string strMessage = ex.Message;
+					Kies.Common.Util.THNRLogger.Log(DllName + ": " + strMessage);
 				}
 			}
 			return _PluginAssembly;

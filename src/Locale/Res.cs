@@ -614,6 +614,12 @@ namespace Kies.Locale.Resources {
             }
         }
         
+        public static string MSG_DownloadNotVerified {
+            get {
+                return ResourceManager.GetString("MSG_DownloadNotVerified", resourceCulture);
+            }
+        }
+        
         public static string MSG_DriverInstaller1 {
             get {
                 return ResourceManager.GetString("MSG_DriverInstaller1", resourceCulture);

@@ -502,8 +502,8 @@ namespace Kies.MainFrame
             IsDragOverPluginTreeItem = true;
 
             // A drag that started from this same device is refused, so items cannot be dropped
-            // back onto their source.
-            if (dropInfo.DragInfo != null && DeviceHost.PluginName.Equals(dropInfo.DragInfo.DeviceName))
+            // back onto their source; a disc host has no DeviceHost to compare.
+            if (dropInfo.DragInfo != null && DeviceHost != null && DeviceHost.PluginName.Equals(dropInfo.DragInfo.DeviceName))
             {
                 dropInfo.Effects = DragDropEffects.None;
 

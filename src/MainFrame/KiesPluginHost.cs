@@ -400,10 +400,9 @@ namespace Kies.MainFrame
                 !deviceHost.DeviceHelper.Device.IsForeignClassic
                 )
             {
-                // The shared list is cleared and then stored by reference in the dictionary, so
-                // the next LoadDevicePlugin call clears the same list object already saved for an
-                // earlier device.
-                _NotsupportPluginLists.Clear();
+                // Each load collects into a new list, so the list stored for an earlier device is
+                // kept.
+                _NotsupportPluginLists = new List<KiesPluginInfo>();
                 foreach (KiesPluginInfo info in DevicePluginList)
                 {
                     AddDevicePlugin(deviceHost, info, false);
@@ -634,9 +633,10 @@ namespace Kies.MainFrame
                     return false;
                 }
 
-                // Plain string comparison: a plug-in whose SDK version sorts after the host's is
-                // refused.
-                if (pluginInfo.SDKVersion.CompareTo(EnvironVar.SDKVersion) > 0)
+                // Compared as versions: a plug-in whose SDK version is newer than the host's, or
+                // cannot be read as a version, is refused.
+                Version pluginSDKVersion;
+                if (!Version.TryParse(pluginInfo.SDKVersion, out pluginSDKVersion) || pluginSDKVersion > new Version(EnvironVar.SDKVersion))
                 {
                     // Load post failed..........
                     KiesMessageBox.Show(
@@ -1243,9 +1243,7 @@ namespace Kies.MainFrame
 			{
 				if (_fUSFileDownloaderFromServer_localTest == null)
 				{
-					// Built from the current field and not the property, so it gets null when
-					// FUSUpdateDeviceInfo has not been read yet.
-					_fUSFileDownloaderFromServer_localTest = new FileDownloaderFromServer(this._fUSUpdateDeviceInfo);
+					_fUSFileDownloaderFromServer_localTest = new FileDownloaderFromServer(this.FUSUpdateDeviceInfo);
 				}
 				return _fUSFileDownloaderFromServer_localTest;
 			}

@@ -13,11 +13,12 @@ namespace Kies.MainFrame
         {
             public static void Do(ICRMManager manager)
             {
+                RegistryKey regKey = null;
                 try
                 {
                     const string key = "Software\\Quavilor\\Kies2.0\\CRM_INSTALLER";
 
-                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(key);
+                    regKey = Registry.CurrentUser.OpenSubKey(key);
                     if (regKey == null)
                     {
                         return;
@@ -61,6 +62,11 @@ namespace Kies.MainFrame
                 catch (Exception e)
                 {
                     Common.Util.THNRLogger.Log(e.StackTrace);
+                }
+                finally
+                {
+                    if (regKey != null)
+                        regKey.Close();
                 }
             
 
@@ -129,10 +135,15 @@ namespace Kies.MainFrame
 
                 try
                 {
-                    foreach (ManagementObject moCPU in mosCPU.Get())
+                    using (mosCPU)
+                    using (ManagementObjectCollection cpus = mosCPU.Get())
                     {
-                        sCPUName = moCPU["Name"].ToString();
-                        break;
+                        foreach (ManagementObject moCPU in cpus)
+                        {
+                            sCPUName = moCPU["Name"].ToString();
+                            moCPU.Dispose();
+                            break;
+                        }
                     }
                 }
                 catch (Exception e)
@@ -157,11 +168,16 @@ namespace Kies.MainFrame
                 try
                 {
 
-                    foreach (ManagementObject moRam in mosRam.Get())
+                    using (mosRam)
+                    using (ManagementObjectCollection rams = mosRam.Get())
                     {
-                        foreach (PropertyData pdRam in moRam.Properties)
+                        foreach (ManagementObject moRam in rams)
                         {
-                            capacity += (ulong)pdRam.Value;
+                            foreach (PropertyData pdRam in moRam.Properties)
+                            {
+                                capacity += (ulong)pdRam.Value;
+                            }
+                            moRam.Dispose();
                         }
                     }
 
@@ -213,7 +229,7 @@ namespace Kies.MainFrame
                     return string.Empty;
                 }
 
-                string version = regKey.GetValue("Version").ToString();
+                string version = regKey.GetValue("Version", string.Empty).ToString();
 
                 regKey.Close();
 

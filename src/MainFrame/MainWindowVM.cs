@@ -32,6 +32,7 @@ namespace Kies.MainFrame
     using System.IO;
     using System.Management;
     using System.Reflection;
+    using System.Security.Cryptography;
     using System.Security.Principal;
     using System.Threading;
     using System.Windows;
@@ -1980,9 +1981,9 @@ namespace Kies.MainFrame
             }
             else
             {
-                double screenHeigth = SystemParameters.FullPrimaryScreenHeight;
-                double top = screenHeigth - mainWindow.Height;
-                mainWindow.Top = top / 2;
+                double screenWidth = SystemParameters.FullPrimaryScreenWidth;
+                double left = screenWidth - mainWindow.Width;
+                mainWindow.Left = left / 2;
             }
 
             if (Settings.Default.MainHeight != 0)
@@ -1992,9 +1993,9 @@ namespace Kies.MainFrame
             }
             else
             {
-                double screenWidth = SystemParameters.FullPrimaryScreenWidth;
-                double left = screenWidth - mainWindow.Width;
-                mainWindow.Left = left / 2;
+                double screenHeigth = SystemParameters.FullPrimaryScreenHeight;
+                double top = screenHeigth - mainWindow.Height;
+                mainWindow.Top = top / 2;
             }
 
             if (mainWindow.Left == 0 && mainWindow.Top == 0)
@@ -3205,18 +3206,22 @@ namespace Kies.MainFrame
             BluetoothConnection bluetoothConnectionWindow = new BluetoothConnection();
             BluetoothConnectionVM vm = new BluetoothConnectionVM();
 
-            this.PluginHost.DeviceCenter.OnDeviceConnected += new DeviceEventHandler(bluetoothConnectionWindow.DeviceServiceCenter_OnDeviceConnected);
-            this.PluginHost.DeviceCenter.OnDeviceErrorBluetooth += new DeviceEventHandler(bluetoothConnectionWindow.DeviceServiceCenter_OnErrorMessage);
-
             if (vm.IsAvailbleBluetooth() == false)
             {
                 KiesMessageBox.Show(Res.MSG_PcNotAvailble, Res.MNU_BluetoothFunction);
                 return;
             }
 
+            this.PluginHost.DeviceCenter.OnDeviceConnected += new DeviceEventHandler(bluetoothConnectionWindow.DeviceServiceCenter_OnDeviceConnected);
+            this.PluginHost.DeviceCenter.OnDeviceErrorBluetooth += new DeviceEventHandler(bluetoothConnectionWindow.DeviceServiceCenter_OnErrorMessage);
+
             bluetoothConnectionWindow.DataContext = vm;
             
             KiesPopupFrame.Show(System.Windows.Application.Current.MainWindow, bluetoothConnectionWindow, Res.MNU_BluetoothConnection, true);
+
+            // The dialog is modal and closed here, so it stops receiving device events.
+            this.PluginHost.DeviceCenter.OnDeviceConnected -= new DeviceEventHandler(bluetoothConnectionWindow.DeviceServiceCenter_OnDeviceConnected);
+            this.PluginHost.DeviceCenter.OnDeviceErrorBluetooth -= new DeviceEventHandler(bluetoothConnectionWindow.DeviceServiceCenter_OnErrorMessage);
         }
 
         /// <summary>
@@ -3299,7 +3304,7 @@ namespace Kies.MainFrame
 
                 CmdAgentLib.AdminCmdAgent Agent = new AdminCmdAgent();
                 string szKiesDriverInstallerPath = workingFolder.TrimEnd('\\') + "\\KiesDriverInstaller.exe";
-                Agent.Run(szKiesDriverInstallerPath + " " + workingFolder);
+                Agent.Run(string.Format("\"{0}\" \"{1}\"", szKiesDriverInstallerPath, workingFolder.TrimEnd('\\')));
 
                 System.Windows.Application.Current.MainWindow.IsEnabled = true;
             }
@@ -3363,6 +3368,7 @@ namespace Kies.MainFrame
                 proc.WaitForExit();
 
                 int nRet = proc.ExitCode;
+                proc.Dispose();
                 if (nRet != 0)
                 {
                     THNRLogger.Log(string.Format("Phone Connected: vid:{0} pid{1}", arr[0], arr[1]));
@@ -3605,6 +3611,17 @@ namespace Kies.MainFrame
 
                             if (popup.DialogResult == true)
                             {
+                                // The installer runs only when it matches the SHA-256 that Kies keeps for it.
+                                string expectedHash = File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Settings.Default.AllShareDownloadHashFile)).Trim();
+                                using (SHA256 sha256 = SHA256.Create())
+                                using (FileStream installer = File.OpenRead(path))
+                                {
+                                    if (!BitConverter.ToString(sha256.ComputeHash(installer)).Replace("-", string.Empty).Equals(expectedHash, StringComparison.OrdinalIgnoreCase))
+                                    {
+                                        throw new InvalidDataException(Res.MSG_DownloadNotVerified);
+                                    }
+                                }
+
                                 this.PluginHost.CRMManager.AddAction(CRM_Category.KiesTool, MainAction.DownloadAllShare, true);
 
                                 string szLog = String.Format("AllShare 설치 프로그램 실행");

@@ -2436,6 +2436,11 @@ namespace Kies.MainFrame
 				{
 					_VolumePosition = newVolume;
 				}
+				else if (newVolume != 0)
+				{
+					// Unmuting below puts back _prevVolume, so it takes the new volume.
+					_VolumePosition = _prevVolume = newVolume;
+				}
 
 				Player.Volume = newVolume;
 				OnPropertyChanged("VolumePosition");

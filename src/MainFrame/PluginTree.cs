@@ -80,13 +80,14 @@ namespace Kies.MainFrame
 			//In case PluginCategoryVM is empty, Create new PluginCategroy and PluginCategoryVM
 			if (category == null)
 			{
-				PluginCategory newCategory = new PluginCategory(plugin.CategoryType);
+				// A Backup plugin's category is DeviceManagement, where FindPluginCategoryVM looks.
+				PluginCategory newCategory = new PluginCategory(plugin.CategoryType == PluginCategoryEnum.Backup ? PluginCategoryEnum.DeviceManagement : plugin.CategoryType);
 				_pluginCategoryList.Add(newCategory);
 
 				category = new PluginCategoryVM(newCategory, this);
 				// Keeps categories sorted by enum value, so the tree order follows
 				// PluginCategoryEnum rather than arrival order.
-				PluginCategoryVMList.Insert(ComputePluginCategoryVMInsertIndex(plugin.CategoryType), category);
+				PluginCategoryVMList.Insert(ComputePluginCategoryVMInsertIndex(category.CategoryType), category);
 			}
 
 			// DeviceManagement and Backup plugins become host nodes that later receive device
@@ -214,7 +215,7 @@ namespace Kies.MainFrame
 						return (DeviceHostVM)plugin;
 
 					if (deviceHost != null && deviceHost.DeviceHelper != null && deviceHost.DeviceHelper.Device != null &&
-						deviceHelper != null)
+						deviceHelper != null && deviceHelper.Device != null)
 					{
 						// Matching by USB hardware id as well as by reference lets a reconnected
 						// device find its existing host node.

@@ -289,9 +289,9 @@ namespace Kies.MainFrame
                 // A child whose parent is a DeviceHostVM, or a child that has its own menu open,
                 // stops the loop. Any later children keep their selection.
                 if (child.Parent.GetType() == typeof(DeviceHostVM))
-                    return;
+                    break;
                 if (child.IsContextMenuOpen)
-                    return;
+                    break;
 
                 child.IsSelected = false;
             }

@@ -178,17 +178,20 @@ namespace Kies.MainFrame
                         return;
                     }
                 }
+                // A plugin with no host is not loaded and does not become current: the selection
+                // goes back to the current plugin, which stays loaded.
+                if (Plugin != null && Plugin.PluginHost == null)
+                {
+                    RevertSelectedTreeViewItem();
+                    return;
+                }
+
                 if (PluginTree.CurrentPlugin != null)
                 {
                     // The previous plugin is unloaded before the new one loads, so only one plugin
                     // is active at a time.
                     PluginTree.CurrentPlugin.UnloadPlugin();
                 }
-
-                // A plugin with no host is not loaded and does not become current. The old plugin
-                // is already unloaded at this point, and the selected flag below is not updated.
-                if (Plugin != null && Plugin.PluginHost == null)
-                    return;
 
                 //Decide to change selected plugin
                 //Prevent to be called about root context menu open event.
@@ -210,14 +213,16 @@ namespace Kies.MainFrame
         }
         public override void AddChildren(PluginTreeItemVM children)
         {
-            // The child node is added first, then its playlist goes into the plugin's list. That
-            // add raises CollectionChanged, which PlaylistList_CollectionChanged also handles.
+            // The child node is added first, then its playlist goes into the plugin's list while
+            // PlaylistList_CollectionChanged is detached, so the node is not added a second time.
             base.AddChildren(children);
 
             if (children is PluginPlaylistVM && Plugin is IPlaylistFramework)
             {
                 IPlaylistFramework playlistPlugin = (IPlaylistFramework)Plugin;
+                playlistPlugin.PlaylistList.CollectionChanged -= PlaylistList_CollectionChanged;
                 playlistPlugin.PlaylistList.Add(((PluginPlaylistVM)children).PluginPlaylist);
+                playlistPlugin.PlaylistList.CollectionChanged += PlaylistList_CollectionChanged;
             }
         }
         public override void RemoveChildren(PluginTreeItemVM children)
@@ -227,7 +232,9 @@ namespace Kies.MainFrame
             if (children is PluginPlaylistVM && Plugin is IPlaylistFramework)
             {
                 IPlaylistFramework playlistPlugin = (IPlaylistFramework)Plugin;
+                playlistPlugin.PlaylistList.CollectionChanged -= PlaylistList_CollectionChanged;
                 playlistPlugin.PlaylistList.Remove(((PluginPlaylistVM)children).PluginPlaylist);
+                playlistPlugin.PlaylistList.CollectionChanged += PlaylistList_CollectionChanged;
             }
         }
 

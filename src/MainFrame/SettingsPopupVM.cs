@@ -135,6 +135,11 @@ namespace Kies.MainFrame
 
                 return null;
             }
+            finally
+            {
+                if (XmlStream != null)
+                    XmlStream.Dispose();
+            }
         }
         private LanguageInfo _CurrentRegistry = null;
         public LanguageInfo CurrentRegistry
@@ -184,22 +189,30 @@ namespace Kies.MainFrame
 
                 foreach (IDeviceInfo info in deviceList)
                 {
-                    string Displayname = info.DisplayName.ToString();
-                    if (DeviceType.Phone == info.Type)
+                    // A device whose connection info cannot be read is left out; the others stay.
+                    try
                     {
-                        // Phones get their number appended so two phones with the same model name
-                        // can be told apart in the list and in their folder keys.
-                        Displayname = Displayname + " (" + info.PhoneNumber.ToString() + ")";
+                        string Displayname = info.DisplayName.ToString();
+                        if (DeviceType.Phone == info.Type)
+                        {
+                            // Phones get their number appended so two phones with the same model name
+                            // can be told apart in the list and in their folder keys.
+                            Displayname = Displayname + " (" + info.PhoneNumber.ToString() + ")";
+                        }
+
+                        IDeviceHelper DeviceHelper = Pluginhost.DeviceCenter.GetDeviceHelper(info);
+                        IDeviceConnection DeviceConnectionType = (IDeviceConnection)DeviceHelper.Device.GetPCLinkConnection();
+
+                        // The connection ID is zero-padded to eight digits, e.g. 42 becomes
+                        // "00000042", giving the fixed suffix used in the sync folder names.
+                        string ConnectionID = String.Format("{0:D8}", ((IDeviceConnectionInfo)DeviceConnectionType).DeviceConnectionID);
+
+                        _DeviceInfoList.Add(new DeviceInfo(Displayname, info.DisplayName, ConnectionID));
                     }
-
-                    IDeviceHelper DeviceHelper = Pluginhost.DeviceCenter.GetDeviceHelper(info);
-                    IDeviceConnection DeviceConnectionType = (IDeviceConnection)DeviceHelper.Device.GetPCLinkConnection();
-
-                    // The connection ID is zero-padded to eight digits, e.g. 42 becomes
-                    // "00000042", giving the fixed suffix used in the sync folder names.
-                    string ConnectionID = String.Format("{0:D8}", ((IDeviceConnectionInfo)DeviceConnectionType).DeviceConnectionID);
-
-                    _DeviceInfoList.Add(new DeviceInfo(Displayname, info.DisplayName, ConnectionID));
+                    catch (Exception e)
+                    {
+                        THNRLogger.Log(e.ToString());
+                    }
                 }
 
                 // The first device is selected and its sync rows loaded at once, so the sync tab
@@ -1140,13 +1153,19 @@ namespace Kies.MainFrame
                         // 파일 삭제 
                         foreach (BackUpFilesInfo selectedItem in SelectedBackupItems)
                         {
-                            // Deleting stops at the first failure; items already deleted are gone
-                            // from disk and list, the rest stay listed and unchecked state is not
-                            // restored. Registry entries are left behind and cleaned on the next
-                            // open because their files are missing.
-                            File.Delete(selectedItem.FullPath);
+                            // A backup that cannot be deleted is reported and stays listed; the
+                            // others are still deleted. Registry entries are left behind and
+                            // cleaned on the next open because their files are missing.
+                            try
+                            {
+                                File.Delete(selectedItem.FullPath);
 
-                            FileList.Remove(selectedItem);
+                                FileList.Remove(selectedItem);
+                            }
+                            catch (Exception e)
+                            {
+                                KiesMessageBox.Show(selectedItem.FileName + "\n" + e.Message, Kies.Locale.Resources.Res.MNU_Error, MessageBoxButton.OK, MessageBoxImage.Error);
+                            }
                         }
                         DeleteSBUEnable = false;
 
@@ -1349,11 +1368,12 @@ namespace Kies.MainFrame
             string REG_BACKUP = @"HKEY_CURRENT_USER\Software\Quavilor\Kies2.0\BnR\";
 
             string REG_BACKUP2 = @"Software\Quavilor\Kies2.0\BnR\";
+            RegistryKey regRoot = null;
             try
             {
                 // CreateSubKey opens the key for writing and creates it when absent, so the later
                 // DeleteSubKey on a child works; on a first run the loop simply finds no subkeys.
-                RegistryKey regRoot = Registry.CurrentUser.CreateSubKey(REG_BACKUP2);
+                regRoot = Registry.CurrentUser.CreateSubKey(REG_BACKUP2);
                 if (regRoot == null)
                     return;
                 string[] subKeyNames = regRoot.GetSubKeyNames();
@@ -1446,10 +1466,7 @@ namespace Kies.MainFrame
                             }
                             if ((string)Registry.GetValue(REG_SUBDIR, "ETC", "FALSE") == "TRUE")
                             {
-                                // Unlike every other flag, "ETC" set to "TRUE" collapses the icon
-                                // instead of showing it, so a backup with this flag never displays
-                                // it.
-                                fileInfo.EtcVisiblity = System.Windows.Visibility.Collapsed;
+                                fileInfo.EtcVisiblity = System.Windows.Visibility.Visible;
                             }
                             if ((string)Registry.GetValue(REG_SUBDIR, "NAVIGATION", "FALSE") == "TRUE")
                             {
@@ -1472,7 +1489,8 @@ namespace Kies.MainFrame
             }
             catch
             {
-
+                if (regRoot != null)
+                    regRoot.Close();
             }
         }
     }

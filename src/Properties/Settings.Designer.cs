@@ -155,6 +155,15 @@ namespace Kies.Properties {
             }
         }
         
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("AllShare/AllSharePCSW.exe.sha256")]
+        public string AllShareDownloadHashFile {
+            get {
+                return ((string)(this["AllShareDownloadHashFile"]));
+            }
+        }
+        
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("FirmwareServer/FirmwareServer.xml")]
