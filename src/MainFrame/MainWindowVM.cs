@@ -700,13 +700,13 @@ namespace Kies.MainFrame
         {
             get
             {
-                var path1 = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\UnInstall\\{DD8E31B0-E088-4430-AA6A-6AB325676710}", "DisplayName", "") as string;
+                var displayName = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\UnInstall\\{DD8E31B0-E088-4430-AA6A-6AB325676710}", "DisplayName", "") as string;
 
-                if (path1 == null)
+                if (displayName == null)
                 {
-                    path1 = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{DD8E31B0-E088-4430-AA6A-6AB325676710}", "DisplayName", "") as string;
+                    displayName = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{DD8E31B0-E088-4430-AA6A-6AB325676710}", "DisplayName", "") as string;
 
-                    if (path1 == null)
+                    if (displayName == null)
                     {
                         return false;
                     }
@@ -1741,7 +1741,7 @@ namespace Kies.MainFrame
                             break;
                     }
                 }
-                else if (((ModifierKeys)keyDown.KeyboardDevice.Modifiers).ToString().Equals("Alt, Control"))
+                else if (keyDown.KeyboardDevice.Modifiers.ToString().Equals("Alt, Control"))
                 {
                     switch (keyDown.Key)
                     {
@@ -1763,7 +1763,7 @@ namespace Kies.MainFrame
                             break;
                     }
                 }
-                else if (((ModifierKeys)keyDown.KeyboardDevice.Modifiers).ToString().Equals("Control, Shift"))
+                else if (keyDown.KeyboardDevice.Modifiers.ToString().Equals("Control, Shift"))
                 {
                     switch (keyDown.Key)
                     {
@@ -2005,18 +2005,18 @@ namespace Kies.MainFrame
 
             try
             {
-                double widTH = SystemParameters.FullPrimaryScreenWidth;
-                double heiGH = SystemParameters.FullPrimaryScreenHeight;
+                double fullScreenWidth = SystemParameters.FullPrimaryScreenWidth;
+                double fullScreenHeight = SystemParameters.FullPrimaryScreenHeight;
 
-                if (mainWindow.Width > widTH)
+                if (mainWindow.Width > fullScreenWidth)
                 {
-                    mainWindow.Width = widTH;
+                    mainWindow.Width = fullScreenWidth;
                     mainWindow.Left = 0;
                 }
 
-                if (mainWindow.Height > heiGH)
+                if (mainWindow.Height > fullScreenHeight)
                 {
-                    mainWindow.Height = heiGH;
+                    mainWindow.Height = fullScreenHeight;
                     mainWindow.Top = 0;
                 }
             }
@@ -2352,16 +2352,16 @@ namespace Kies.MainFrame
                 double left = System.Windows.Application.Current.MainWindow.Left / MainScale;
                 double top = System.Windows.Application.Current.MainWindow.Top / MainScale;
 
-                double height = System.Windows.Application.Current.MainWindow.ActualWidth / MainScale;
+                double mainWidth = System.Windows.Application.Current.MainWindow.ActualWidth / MainScale;
                 double mainHeight = System.Windows.Application.Current.MainWindow.ActualHeight / MainScale;
 
                 if (finalWidth > System.Windows.Application.Current.MainWindow.MinWidth / MainScale)
                 {
                     if(finalWidth > 0)
                     {
-                        height = finalWidth;
+                        mainWidth = finalWidth;
 
-                        Win32Api.MoveWindow(hWindow, (int)left, (int)top, (int)height, (int)mainHeight, true);
+                        Win32Api.MoveWindow(hWindow, (int)left, (int)top, (int)mainWidth, (int)mainHeight, true);
                     }
                 }
             }
