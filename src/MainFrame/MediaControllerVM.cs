@@ -360,10 +360,9 @@ namespace Kies.MainFrame
 		/// <summary>
 		/// Play List Item이 끝까지 재생되었을 때 발생
 		/// </summary>
-		/// <param name="obj"></param>
-		void Player_Ended(IMediaPlayControl obj)
+		/// <param name="mediaPlayControl"></param>
+		void Player_Ended(IMediaPlayControl mediaPlayControl)
 		{
-			IMediaPlayControl mediaPlayControl = obj;
 			if(mediaPlayControl != null)
 			{
 				// The position is pinned to the full length, so the bar ends at the end. The title
@@ -846,10 +845,9 @@ namespace Kies.MainFrame
 		/// <summary>
 		/// Player의 진행 상황에 따라 변하는 부분을 표현하는 Method
 		/// </summary>
-		/// <param name="obj"></param>
-		void MediaControllerVM_ProgressUpdated(IMediaPlayControl obj)
+		/// <param name="mediaPlayControl"></param>
+		void MediaControllerVM_ProgressUpdated(IMediaPlayControl mediaPlayControl)
 		{
-			IMediaPlayControl mediaPlayControl = obj;
 			if(mediaPlayControl != null)
 			{
 				TotalPlayTime = GetPlayTimeString(mediaPlayControl.Total);
