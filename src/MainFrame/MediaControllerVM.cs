@@ -179,7 +179,7 @@ namespace Kies.MainFrame
 			if (_VideoPlayScreen == null)
 			{
 				_VideoPlayScreen = (PluginHost.Player as IVideoPlayerUISupport).
-                    VideoFullScreenView as IVideoPlayerUI;
+                    VideoFullScreenView;
 
 				VideoFullScreenView = _VideoPlayScreen as System.Windows.FrameworkElement;
 
