@@ -516,7 +516,7 @@ namespace Kies.MainFrame
             RegistryKey keyTest = Registry.CurrentUser.OpenSubKey(@"Software\Quavilor\Kies2.0");
             // The key is read only if it exists; a missing key leaves the result false, so the
             // e-book plug-in stays hidden unless the value is set.
-            bool bHideEBook = false;
+            bool bShowEBook = false;
 
             if (keyTest != null)
             {
@@ -525,18 +525,18 @@ namespace Kies.MainFrame
                 // other text, including an empty value, counts as false.
                 if (EBookTestValue.ToUpper().CompareTo("TRUE") == 0)
                 {
-                    bHideEBook = true;
+                    bShowEBook = true;
                 }
                 else
                 {
-                    bHideEBook = false;
+                    bShowEBook = false;
                 }
                 keyTest.Close();
             }
 
             // Returns true only when the registry value says "true"; the caller drops the e-book
             // plug-in on false.
-            if (bHideEBook == false)
+            if (bShowEBook == false)
                 return false;
 
             return true;
