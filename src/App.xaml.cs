@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using Kies.Common.DeviceServiceLib.Interface.DeviceManagement;
 using Kies.Common.Util;
 using Kies.Interface.Framework;
-using kl = Kies.Locale.Resources.Res;
+using Res = Kies.Locale.Resources.Res;
 using Microsoft.Win32;
 
 namespace Kies
@@ -306,7 +306,7 @@ namespace Kies
 
             if (IsKiesUpdateUtilRunning())
             {
-                string strMesg = kl.MSG_KiesUpdating + "\r\n";
+                string strMesg = Res.MSG_KiesUpdating + "\r\n";
                 MessageBox.Show(strMesg, "Kies", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 IsShutDown = true;
                 this.Shutdown();
