@@ -181,7 +181,7 @@ namespace Kies.MainFrame
 
         private List<DeviceInfo> GetDeviceInfoInfo()
         {
-            List<DeviceInfo> _DeviceInfoList = new List<DeviceInfo>();
+            List<DeviceInfo> deviceInfoList = new List<DeviceInfo>();
 
             try
             {
@@ -207,7 +207,7 @@ namespace Kies.MainFrame
                         // "00000042", giving the fixed suffix used in the sync folder names.
                         string ConnectionID = String.Format("{0:D8}", ((IDeviceConnectionInfo)DeviceConnectionType).DeviceConnectionID);
 
-                        _DeviceInfoList.Add(new DeviceInfo(Displayname, info.DisplayName, ConnectionID));
+                        deviceInfoList.Add(new DeviceInfo(Displayname, info.DisplayName, ConnectionID));
                     }
                     catch (Exception e)
                     {
@@ -218,17 +218,17 @@ namespace Kies.MainFrame
                 // The first device is selected and its sync rows loaded at once, so the sync tab
                 // is filled without the user picking a device; with no devices IsConnectDevice
                 // stays false.
-                if (_DeviceInfoList.Count > 0)
+                if (deviceInfoList.Count > 0)
                 {
                     IsConnectDevice = true;
 
-                    CurrentDevice = _DeviceInfoList[0];
+                    CurrentDevice = deviceInfoList[0];
 
                     SelectionDeviceChangedCommand_Execute();
                 }
 
 
-                return _DeviceInfoList;
+                return deviceInfoList;
 
             }
             catch
