@@ -175,10 +175,10 @@ namespace Kies.MainFrame
 		public int GetDeviceHostVMCount()
 		{
 			int retCnt = 0;
-			PluginCategoryVM pluginCategoryVmVM = FindPluginCategoryVM(PluginCategoryEnum.DeviceManagement);
-			if (pluginCategoryVmVM == null || pluginCategoryVmVM.Children == null)
+			PluginCategoryVM pluginCategoryVm = FindPluginCategoryVM(PluginCategoryEnum.DeviceManagement);
+			if (pluginCategoryVm == null || pluginCategoryVm.Children == null)
 				return retCnt;
-			foreach (PluginVM pluginVm in pluginCategoryVmVM.Children)
+			foreach (PluginVM pluginVm in pluginCategoryVm.Children)
 			{
 				if (pluginVm.Plugin is IDeviceHost)
 					retCnt++;

@@ -229,13 +229,13 @@ namespace Kies.MainFrame
                     PluginPlaylistVM affectedPlaylistItem = border.DataContext as PluginPlaylistVM;
                     if (affectedPlaylistItem != null && affectedPlaylistItem.IsInEditMode)
                     {
-                        DockPanel borderParent = border.Child as DockPanel;
-                        if (borderParent != null)
+                        DockPanel borderChild = border.Child as DockPanel;
+                        if (borderChild != null)
                         {
                             // Focusing the text box moves focus away from it when the edit box
                             // loses focus. A right click during edit mode then ends the edit
                             // through its LostFocus handling.
-                            foreach (UIElement item in borderParent.Children)
+                            foreach (UIElement item in borderChild.Children)
                             {
                                 EditableTextBlock editableTextBlock = item as EditableTextBlock;
                                 if (editableTextBlock != null) { editableTextBlock.Focus(); } //LostFocus event trigger when right button up on in edit mode
@@ -253,10 +253,10 @@ namespace Kies.MainFrame
                         PluginPlaylistVM affectedPlaylistItem = image.DataContext as PluginPlaylistVM;
                         if (affectedPlaylistItem != null && affectedPlaylistItem.IsInEditMode)
                         {
-                            DockPanel borderParent = image.Parent as DockPanel;
-                            if (borderParent != null)
+                            DockPanel imageParent = image.Parent as DockPanel;
+                            if (imageParent != null)
                             {
-                                foreach (UIElement item in borderParent.Children)
+                                foreach (UIElement item in imageParent.Children)
                                 {
                                     EditableTextBlock editableTextBlock = item as EditableTextBlock;
                                     if (editableTextBlock != null) { editableTextBlock.Focus(); } //LostFocus event trigger when right button up on in edit mode
