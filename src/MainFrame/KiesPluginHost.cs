@@ -1736,8 +1736,6 @@ namespace Kies.MainFrame
             // Zero means no match; extensions outside this list return it.
             EMediaType result = (EMediaType)0;
 
-            string str = result.ToString();
-
             if (extension.Equals("WBMP"))
             {
                 result = EMediaType.IMAGE_WBMP;

@@ -291,11 +291,7 @@ namespace Kies.MainFrame
 			if (categoryVm == null)
 				return null;
 
-			PluginVM pluginVm = categoryVm.FindPluginVM(pluginTypeFullName);
-			if (pluginVm == null)
-				return null;
-
-			return pluginVm;
+			return categoryVm.FindPluginVM(pluginTypeFullName);
 		}
 		public PluginVM FindPluginVM(string pluginTypeFullName)
 		{
